@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MiroMex.Comm;
 using MultiLang;
 
 namespace NetworkDiscovery

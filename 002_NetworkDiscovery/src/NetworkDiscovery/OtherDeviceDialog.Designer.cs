@@ -2,9 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using MiroMex.Comm;
-using Settings;
-using Wizard;
 
 namespace NetworkDiscovery
 {

@@ -1,7 +1,5 @@
 using System;
-using Settings;
 using MultiLang;
-using Wizard;
 
 namespace NetworkDiscovery
 {

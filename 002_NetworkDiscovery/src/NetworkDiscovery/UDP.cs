@@ -9,6 +9,7 @@ using System.Net.Sockets;
 using System.Net.NetworkInformation;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using MultiLang;
 
 namespace NetworkDiscovery
 {
