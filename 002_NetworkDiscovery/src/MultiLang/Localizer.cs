@@ -35,12 +35,13 @@ namespace MultiLang
         }
 
         /// <summary>
-        /// Sets the culture only on the calling thread, so later lookups must happen on that
-        /// thread, usually the UI thread.
+        /// Sets the culture on the calling thread and as the default for other threads, so
+        /// devices built on the receive thread get the same labels.
         /// </summary>
         public static void ml_UseCulture(CultureInfo ci)
         {
             System.Threading.Thread.CurrentThread.CurrentUICulture = ci;
+            CultureInfo.DefaultThreadCurrentUICulture = ci;
         }
 
         /// <summary>
