@@ -9,7 +9,7 @@ namespace IWshRuntimeLibrary
 	/// GUID and DispIds must match the registered type library.
 	/// </summary>
 	[Guid("F935DC21-1CF0-11D0-ADB9-00C04FD58A0B")]
-		[InterfaceTypeAttribute(ComInterfaceType.InterfaceIsDual)]
+		[InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
 		[ComImport]
 		public interface IWshShell 
 	{
@@ -23,11 +23,11 @@ namespace IWshRuntimeLibrary
 	}
 	
 	/// <summary>
-	/// Member order and DispIds follow the COM interface; reordering members breaks the vtable
-	/// binding of this dual interface.
+	/// Calls go through IDispatch by DispId, so only the members used are listed and their order
+	/// does not matter.
 	/// </summary>
 	[Guid("F935DC23-1CF0-11D0-ADB9-00C04FD58A0B")]
-		[InterfaceTypeAttribute(ComInterfaceType.InterfaceIsDual)]
+		[InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
 		[ComImport]
 		[DefaultMember("FullName")]
 		public interface IWshShortcut 
