@@ -68,6 +68,8 @@ namespace NetworkDiscovery.Tests
             {
                 udp.Dispose();
             }
+            // A second Dispose finds the client already closed.
+            udp.Dispose();
         }
     }
 }

@@ -65,6 +65,9 @@ namespace NetworkDiscovery
 
         public string sendAndGetRequest(string message, string ip, int timeout)
         {
+            // A reply left over from an earlier request is dropped, so only a reply to this one is
+            // returned.
+            request = "";
             waitRequest = true;
             SendUDPMessage(message, ip);
             string reply = WaitRequest(timeout);
@@ -154,14 +157,23 @@ namespace NetworkDiscovery
                             if (ip.Address.AddressFamily == AddressFamily.InterNetwork)
                             {
                                 // Joins the multicast group on each IPv4 address so that replies
-                                // arriving on any qualifying adapter are received.
-                                udpClient.JoinMulticastGroup(multicastaddress, ip.Address);
+                                // arriving on any qualifying adapter are received; a failed join is
+                                // shown and the other addresses still join.
+                                try
+                                {
+                                    udpClient.JoinMulticastGroup(multicastaddress, ip.Address);
+                                }
+                                catch (SocketException ex)
+                                {
+                                    MessageBox.Show(Localizer.ml_string(64, "Socket error: ") + ex);
+                                }
                             }
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show(Localizer.ml_string(64, "Socket error: ") + ex);
                 }
             }
             //Receive
@@ -232,7 +244,7 @@ namespace NetworkDiscovery
 
         public void Dispose()
         {
-            udpClient.Close();
+            if (udpClient != null) udpClient.Close();
             udpClient = null;
             ReceiveThread = null;
         }
