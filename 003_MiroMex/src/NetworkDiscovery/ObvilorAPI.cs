@@ -395,28 +395,22 @@ namespace NetworkDiscovery
        
                 // ContentLength must be set before the request stream is opened.
                 request.ContentLength = byteArray.Length;
-                Stream dataStream = request.GetRequestStream();
-                dataStream.Write(byteArray, 0, byteArray.Length);
-                dataStream.Close();
-
-                // Timeout is set after the body has been written, so it only covers obtaining the
-                // response.
+                // Timeout is set before the request stream is opened, so it covers connecting too.
                 request.Timeout = 10000;
+                // The streams and the response are closed even when a read or write throws.
+                using (Stream dataStream = request.GetRequestStream())
+                {
+                    dataStream.Write(byteArray, 0, byteArray.Length);
+                }
+
                 //Accept response
-                WebResponse response = request.GetResponse();
-
-                dataStream = response.GetResponseStream();
-
-                StreamReader reader = new StreamReader(dataStream);
-
-                //Take string response from http request
-                result = reader.ReadToEnd();
-
-                reader.Close();
-
-                dataStream.Close();
-
-                response.Close();
+                using (WebResponse response = request.GetResponse())
+                using (Stream dataStream = response.GetResponseStream())
+                using (StreamReader reader = new StreamReader(dataStream))
+                {
+                    //Take string response from http request
+                    result = reader.ReadToEnd();
+                }
             }
             catch (Exception)
             {
