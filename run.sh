@@ -15,8 +15,8 @@ dotnet build NetworkDiscovery.slnx
 case "${1:-}" in
     test) stubs/testnet.sh xvfb-run -a dotnet test NetworkDiscovery.slnx --no-build ;;
     start)
-        program="mono 002_NetworkDiscovery/src/bin/Debug/net48/NetworkDiscovery.exe"
+        program="mono NetworkDiscovery/src/bin/Debug/net48/NetworkDiscovery.exe"
         if [ -n "${DISPLAY:-}" ]; then stubs/testnet.sh $program; else stubs/testnet.sh xvfb-run -a $program; fi ;;
-    example) stubs/testnet.sh sh -c 'mono 003_MiroMex/example/bin/Debug/net48/MiroMexExample.exe "$ND_DEVICE1"' ;;
+    example) stubs/testnet.sh sh -c 'mono MiroMex/example/bin/Debug/net48/MiroMexExample.exe "$ND_DEVICE1"' ;;
     *) echo "usage: $0 test|start|example" >&2; exit 2 ;;
 esac
