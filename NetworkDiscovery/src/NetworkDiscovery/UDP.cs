@@ -39,7 +39,7 @@ namespace NetworkDiscovery
         {
             port = UDPport;
             control = ctrl;
-            ShowMessageDelegate = new ShowMessage(show);
+            ShowMessageDelegate = show;
             ReceiveThread = new Thread(new ThreadStart(ReceiveMessage));
             ReceiveThread.IsBackground = true;
             ReceiveThread.Start();
@@ -80,7 +80,7 @@ namespace NetworkDiscovery
         public void SendUDPMessage(string message, string ip)
         {
             IPEndPoint remoteEndPoint;
-            IPAddress multicastaddress = IPAddress.Parse("224.0.0.1".Trim());
+            IPAddress multicastaddress = IPAddress.Parse("224.0.0.1");
             if(string.IsNullOrEmpty(ip)) remoteEndPoint = new IPEndPoint(multicastaddress, port);
             else remoteEndPoint = new IPEndPoint(IPAddress.Parse(ip.Trim()), port);
 
@@ -231,7 +231,7 @@ namespace NetworkDiscovery
             {
                 if (!string.IsNullOrEmpty(request))
                 {
-                    string reply = request.Clone().ToString();
+                    string reply = request;
                     // Clearing request here lets the next wait see only a newer reply.
                     request = "";
                     return reply;
