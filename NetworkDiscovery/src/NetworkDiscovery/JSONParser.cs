@@ -17,8 +17,8 @@ namespace NetworkDiscovery
             // Contains already ensures at least two tokens, so the space branch cannot run.
             if (tokens != null && tokens[1] != null)
             {
-                string[] ss = tokens[1].Split(delimiterChars);
-                return ss[0];
+                string[] parts = tokens[1].Split(delimiterChars);
+                return parts[0];
             }
             else
                 return " ";
@@ -39,8 +39,8 @@ namespace NetworkDiscovery
 
             if (tokens != null && tokens[1] != null)
             {
-                string[] ss = tokens[1].Split(delimiterChars);
-                return ss[0];
+                string[] parts = tokens[1].Split(delimiterChars);
+                return parts[0];
             }
             else
                 return " ";
@@ -60,8 +60,8 @@ namespace NetworkDiscovery
 
             if (tokens != null && tokens[1] != null)
             {
-                string[] ss = tokens[1].Split(delimiterChars);
-                return ss[0];
+                string[] parts = tokens[1].Split(delimiterChars);
+                return parts[0];
             }
             else
                 return " ";
