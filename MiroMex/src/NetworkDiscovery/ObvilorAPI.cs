@@ -264,7 +264,7 @@ namespace NetworkDiscovery
 
             if (!string.IsNullOrEmpty(response))
             {
-                var result = new JArray();
+                JArray result;
                 // Returns the device's result or "msg" text, "error" on unparseable JSON, or null
                 // when no recognised field was present.
                 return HandleJsonResponse(response, out result);
@@ -291,7 +291,7 @@ namespace NetworkDiscovery
 
             if (!string.IsNullOrEmpty(response))
             {
-                var result = new JArray();
+                JArray result;
                 return HandleJsonResponse(response, out result);
 
             }
@@ -344,8 +344,7 @@ namespace NetworkDiscovery
 
            if (result.Contains("[]"))
            {
-               string temp = result.Replace("[]", "");
-               result = temp;
+               result = result.Replace("[]", "");
            }
            
            
@@ -387,10 +386,8 @@ namespace NetworkDiscovery
                 // (and optional port) only.
                 WebRequest request = WebRequest.Create("http://" + HttpAddress + "//api");
                 request.Method = "POST";
-                string postData =
-                    message;
                 //Encode http param string
-                byte[] byteArray = Encoding.UTF8.GetBytes(postData);
+                byte[] byteArray = Encoding.UTF8.GetBytes(message);
                 request.ContentType = "application/json";
        
                 // ContentLength must be set before the request stream is opened.
@@ -450,30 +447,30 @@ namespace NetworkDiscovery
             try
             {
                 //Take json data from the message
-                JObject rss = JsonConvert.DeserializeObject<JObject>(message);
+                JObject response = JsonConvert.DeserializeObject<JObject>(message);
                 // A missing "jsonrpc" or "id" throws here and is reported as "error" by the catch.
-                if (rss.GetValue("jsonrpc").ToString() == "2.0")
+                if (response.GetValue("jsonrpc").ToString() == "2.0")
                 {
                     // Requests always carry id "1", so only responses echoing it are accepted.
-                    if (rss.GetValue("id").ToString() == "1")
+                    if (response.GetValue("id").ToString() == "1")
                     {
 
                         JToken token;
-                        if (rss.TryGetValue("result", out token))
+                        if (response.TryGetValue("result", out token))
                         {
 
-                            JObject address_container = token as JObject;
-                            if (address_container != null)
+                            JObject resultObject = token as JObject;
+                            if (resultObject != null)
                             {
 
-                                JToken address_item;
-                                if (address_container.TryGetValue("objects", out address_item))
+                                JToken item;
+                                if (resultObject.TryGetValue("objects", out item))
                                 {
 
-                                    JArray array = (JArray)(address_item as JArray);
+                                    JArray array = item as JArray;
                                     if (array != null)
                                     {
-                                        result = array as JArray;
+                                        result = array;
                                         return "result";
                                     }
                                 }
@@ -482,9 +479,9 @@ namespace NetworkDiscovery
 
                                     // A result object without "objects" may carry a "msg" text,
                                     // used by the test commands.
-                                    if (address_container.TryGetValue("msg", out address_item))
+                                    if (resultObject.TryGetValue("msg", out item))
                                     {
-                                        return address_item.ToString();
+                                        return item.ToString();
 
                                     }
 
